@@ -28,6 +28,35 @@ public class AnalHelper
         LEVEL,
         QUEST
     }
+    public enum Screens
+    {
+        STARTSCREEN
+    }
+    public enum ControlButton
+    {
+        LIGHT_SENSOR,
+        CONTROL_BUTTON
+    }
+    public enum HeroesContent
+    {
+        CAT,
+        CAT_THIEF,
+        MAN,
+        DRAGON,
+        BEAR,
+        KNIGHT,
+        ZOMBIE
+    }
+    public enum LocationContent
+    {
+        ANCIENT_SYMMETRY,
+        CASTLE,
+        DENSE_FOREST,
+        FOREST,
+        GREEN_HILLS,
+        ROCKIES,
+        SAHARA
+    }
     /// <summary>
     /// Passes a null content and isStart true, so for a rewarded type the event becomes
     /// "AD_REWARDED__START" with an empty middle part.
@@ -81,9 +110,7 @@ public class AnalHelper
                     else
                     {
                         FirebaseAnalytics.LogEvent(string.Format("AD_REWARDED_{0}_FINISH", content));
-                        // This name has no "AD_" prefix, unlike "AD_REWARDED_UNITY" in the Unity
-                        // branch.
-                        FirebaseAnalytics.LogEvent("REWARDED_ADMOB");
+                        FirebaseAnalytics.LogEvent("AD_REWARDED_ADMOB");
                         FirebaseAnalytics.LogEvent("AD_REWARDED");
                     }
                     break;

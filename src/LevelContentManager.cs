@@ -441,7 +441,7 @@ public class LevelContentManager : MonoBehaviour
 
             // The completion flag is stored per control type, so each control scheme's tutorial is
             // shown once.
-            if (TutorialHelper.TutorialType == GameController.ControlTypes.Touch)
+            if (TutorialHelper.TutorialType == GameController.ControlTypes.NotSensor)
             {
                 PlayerPrefs.SetInt(GameController.TutorialNotSensorDoneKey, 1);
 
