@@ -336,7 +336,7 @@ public class TaskManager : MonoBehaviour
 		{
 			return;
 		}
-		// The pending value is used as a multiplier for the shown reward. For example,
+		// The pending value is used as a multiplier for the reward shown and added. For example,
 		// ScoreForTask[i] = 50 with a pending value of 2 shows "+100".
 		int starsCount = PlayerPrefs.GetInt(TaskScoreNeedChekedSaveKey + i, 0);
 		int count = ScoreForTask[i] * starsCount;
@@ -350,7 +350,7 @@ public class TaskManager : MonoBehaviour
 		// the scale is put back to 1 by hand.
 		ButtonAnimators[i].gameObject.transform.localScale = new Vector3(1, 1, 1);
 		int achiveTotalScore = PlayerPrefs.GetInt(TaskTotalScoreSaveKey, 0);
-		achiveTotalScore += ScoreForTask[i];
+		achiveTotalScore += count;
 		PlayerPrefs.SetInt(TaskTotalScoreSaveKey, achiveTotalScore);
 
 		// The marker is hidden first and then shown again by the loop below if any challenge still
@@ -373,7 +373,7 @@ public class TaskManager : MonoBehaviour
 		}
 		if (PlayerPrefs.GetInt(saveKey + StarsCount_SupportSaveKey, 0) >= starCount)
 		{
-			PlayerPrefs.SetInt(saveKey + i, 1);
+			PlayerPrefs.SetInt(DoneSaveKey + i, 1);
 		}
 
 		for (int j = 0; j < ButtonAnimators.Length; j++)
