@@ -466,6 +466,8 @@ public class StartScreenManager : MonoBehaviour
     {
         if (PlayerPrefs.GetInt(IsLockSaveKey + GameController.levelType, 0) == 0 && PlayerPrefs.GetInt(IsLockSaveKey + GameController.characterType, 0) == 0) //оба закрыты
         {
+            OpenCharacterAndLevelForADS = true;
+            FindObjectOfType<ADS>().ShowVideoAds();
         }
         else if (PlayerPrefs.GetInt(IsLockSaveKey + GameController.levelType, 0) == 0) //закрыт только уровень
         {
@@ -513,7 +515,7 @@ public class StartScreenManager : MonoBehaviour
         ChooseCharacter(characterSwitcher_I);
     }
     /// <summary>
-    /// Sets the reward target before the video starts, because OpenForADS_CallBack reads
+    /// Sets the reward target before the window's video starts, because OpenForADS_CallBack reads
     /// OpenCharacterForADS when the reward is granted.
     /// </summary>
     public void OnClick_OpenADSWindow(bool value)
@@ -530,7 +532,7 @@ public class StartScreenManager : MonoBehaviour
         }
 
         _SoundManager.PlaySound(SoundManager.ChooseSound.Click);
-        FindObjectOfType<ADS>().ShowVideoAds();
+        OpenForADSWindow.SetActive(true);
     }
     public void OnClick_CloseADSWindow()
     {
