@@ -19,6 +19,7 @@ public static class Host
     public static void Start()
     {
         Engine.Boot();
+        Scenes.MoreGamesDataURL = MoreGamesServer.Start();
         Engine.Register(nameof(AllScenes.StartScreen), Scenes.StartScreen);
         Engine.Register(nameof(AllScenes.Running), Scenes.Running);
         SceneManager.LoadSceneAsync(nameof(AllScenes.StartScreen));

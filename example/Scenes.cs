@@ -10,6 +10,11 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
+    /// <summary>
+    /// The address of the more-games list; Host.Start points it at the more-games server.
+    /// </summary>
+    public static string MoreGamesDataURL;
+
     #region StartScreen
 
     public static void StartScreen()
@@ -101,7 +106,7 @@ public static class Scenes
             ("Attention", attention), ("_RaitingList", raitingList));
 
         Fill(Node("MoreGames", null).AddComponent<MoreGames>(),
-            ("MoreGamesWindow", moreGames),
+            ("MoreGamesWindow", moreGames), ("MoreGamesDataURL", MoreGamesDataURL),
             ("MoreGamesNames", Enumerable.Range(1, 3).Select(i => Label("MoreGameName" + i, moreGames, null)).ToArray()),
             ("MoreGamesImages", Enumerable.Range(1, 3).Select(i => Picture("MoreGameImage" + i, moreGames, null)).ToArray()));
         Node("Var", null).AddComponent<Var>();

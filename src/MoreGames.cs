@@ -15,6 +15,9 @@ public class MoreGames : MonoBehaviour {
     [SerializeField]
     private Image[] MoreGamesImages;
 
+    [SerializeField]
+    private string MoreGamesDataURL;
+
     private string[] MoreGamesURLs = new string[3];
 
     void Start () {
@@ -50,11 +53,24 @@ public class MoreGames : MonoBehaviour {
 
     IEnumerator GetData()
     {
-        // Waits each frame until the shared JSON text is filled; while it stays empty, the window
-        // never gets data.
+        // Downloads the game list into the shared JSON text until it arrives; a list downloaded
+        // on an earlier visit is kept. A failed try is logged and tried again a few seconds later.
         while(MoreGamesHelper.dataWWW == string.Empty)
         {
-            yield return null;
+            WWW www = new WWW(MoreGamesDataURL);
+
+            yield return www;
+
+            if (www.error == null)
+            {
+                MoreGamesHelper.dataWWW = www.text;
+            }
+            else
+            {
+                Debug.Log("WWW Error: " + www.error);
+
+                yield return new WaitForSecondsRealtime(5);
+            }
         }
 
         SetData();

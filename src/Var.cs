@@ -46,6 +46,23 @@ public class Var : MonoBehaviour {
 
     public void SaveData()
     {
+        for (int i = 0; i < CloseElementContent.Length; i++)
+        {
+            if ((i + 1) % 3 == 0)
+            {
+                PlayerPrefs.SetInt("CloseElementContent" + i, CloseElementContent[i]);
+            }
+        }
+
+        for (int i = 0; i < CloseGroupContent.Length; i++)
+        {
+            if (i >= 5)
+            {
+                PlayerPrefs.SetInt("CloseGroupContent" + i, CloseGroupContent[i]);
+            }
+        }
+        PlayerPrefs.SetInt("stepTutor", stepTutor);
+        PlayerPrefs.Save();
     }
 
     void Awake()
