@@ -122,7 +122,9 @@ public class TasksTests
         Assert.Equal(0, PlayerPrefs.GetInt(TaskManager.DoneSaveKey + 4, 0));
         Assert.Contains("Attention [attention]", first);
 
-        Assert.Contains("GetScore: +10\n", play.Do("OnClick_CloseGetScoreForAchiveTaskWindow", "OnClick_GetAchiveScore 1", "show"));
+        // The third star's claim describes the third level.
+        Assert.Contains("GetScore: +10\nGetScoreDescription: Run as character KNIGHT 90 m\n",
+            play.Do("OnClick_CloseGetScoreForAchiveTaskWindow", "OnClick_GetAchiveScore 1", "show"));
         Assert.Equal(50, Total());
         Assert.Equal(1, PlayerPrefs.GetInt(TaskManager.DoneSaveKey + 1, 0));
 

@@ -393,11 +393,10 @@ public class TaskManager : MonoBehaviour
 		{
 			case 0:
 				{
-					// The field itself is lowered by one, clamped to 0..2, so the claim window
-					// describes the level below the stored index. For example, index 2 describes
-					// level 1, and index 0 stays 0. The same field is then reused by the next
-					// redraw unless UpdateTaskInfo reloads it from PlayerPrefs.
-					TaskRunMetersLocationInfo_Index = Mathf.Clamp(TaskRunMetersLocationInfo_Index - 1, 0, starCount - 1);
+					// The saved star count less one, clamped to 0..2, is the level just completed,
+					// so the claim window describes it; the field keeps that index until
+					// UpdateTaskInfo reloads it from PlayerPrefs.
+					TaskRunMetersLocationInfo_Index = Mathf.Clamp(PlayerPrefs.GetInt(saveKey + StarsCount_SupportSaveKey, 0) - 1, 0, starCount - 1);
 					count = _TaskValues.TaskRunMetersLocation[TaskRunMetersLocationInfo_Index].Count;
 					_LevelTypes = _TaskValues.TaskRunMetersLocation[TaskRunMetersLocationInfo_Index].Location;
 
@@ -409,7 +408,7 @@ public class TaskManager : MonoBehaviour
 				}
 			case 1:
 				{
-					TaskRunMetersCharacterInfo_Index = Mathf.Clamp(TaskRunMetersCharacterInfo_Index - 1, 0, starCount - 1);
+					TaskRunMetersCharacterInfo_Index = Mathf.Clamp(PlayerPrefs.GetInt(saveKey + StarsCount_SupportSaveKey, 0) - 1, 0, starCount - 1);
 					count = _TaskValues.TaskRunMetersCharacter[TaskRunMetersCharacterInfo_Index].Count;
 					_CharacterType = _TaskValues.TaskRunMetersCharacter[TaskRunMetersCharacterInfo_Index].Character;
 					TaskRunMetersCharacterInfo.Count.text = PlayerPrefs.GetInt(TaskRunMetersCharacterInfoSaveKey + Count_SupportSaveKey, 0).ToString();
@@ -421,7 +420,7 @@ public class TaskManager : MonoBehaviour
 				}
 			case 2:
 				{
-					TaskRunSecondsLocationInfo_Index = Mathf.Clamp(TaskRunSecondsLocationInfo_Index - 1, 0, starCount - 1);
+					TaskRunSecondsLocationInfo_Index = Mathf.Clamp(PlayerPrefs.GetInt(saveKey + StarsCount_SupportSaveKey, 0) - 1, 0, starCount - 1);
 					count = _TaskValues.TaskRunSecondsLocation[TaskRunSecondsLocationInfo_Index].Count;
 					_LevelTypes = _TaskValues.TaskRunSecondsLocation[TaskRunSecondsLocationInfo_Index].Location;
 					TaskRunSecondsLocationInfo.Count.text = PlayerPrefs.GetInt(TaskRunSecondsLocationInfoSaveKey + Count_SupportSaveKey, 0).ToString();
@@ -433,7 +432,7 @@ public class TaskManager : MonoBehaviour
 				}
 			case 3:
 				{
-					TaskRunSecondsCharacterInfo_Index = Mathf.Clamp(TaskRunSecondsCharacterInfo_Index - 1, 0, starCount - 1);
+					TaskRunSecondsCharacterInfo_Index = Mathf.Clamp(PlayerPrefs.GetInt(saveKey + StarsCount_SupportSaveKey, 0) - 1, 0, starCount - 1);
 					count = _TaskValues.TaskRunSecondsCharacter[TaskRunSecondsCharacterInfo_Index].Count;
 					_CharacterType = _TaskValues.TaskRunSecondsCharacter[TaskRunSecondsCharacterInfo_Index].Character;
 					TaskRunSecondsCharacterInfo.Count.text = PlayerPrefs.GetInt(TaskRunSecondsCharacterInfoSaveKey + Count_SupportSaveKey, 0).ToString();
@@ -444,7 +443,7 @@ public class TaskManager : MonoBehaviour
 				}
 			case 4:
 				{
-					TaskRunSecondsCharacterLocationInfo_Index = Mathf.Clamp(TaskRunSecondsCharacterLocationInfo_Index - 1, 0, starCount - 1);
+					TaskRunSecondsCharacterLocationInfo_Index = Mathf.Clamp(PlayerPrefs.GetInt(saveKey + StarsCount_SupportSaveKey, 0) - 1, 0, starCount - 1);
 					count = _TaskValues.TaskRunSecondsCharacterLocation[TaskRunSecondsCharacterLocationInfo_Index].Count;
 					_CharacterType = _TaskValues.TaskRunSecondsCharacterLocation[TaskRunSecondsCharacterLocationInfo_Index].Character;
 					_LevelTypes = _TaskValues.TaskRunSecondsCharacterLocation[TaskRunSecondsCharacterLocationInfo_Index].Location;
@@ -457,7 +456,7 @@ public class TaskManager : MonoBehaviour
 				}
 			case 5:
 				{
-					TaskRunMetersCharacterLocationInfo_Index = Mathf.Clamp(TaskRunMetersCharacterLocationInfo_Index - 1, 0, starCount - 1);
+					TaskRunMetersCharacterLocationInfo_Index = Mathf.Clamp(PlayerPrefs.GetInt(saveKey + StarsCount_SupportSaveKey, 0) - 1, 0, starCount - 1);
 					count = _TaskValues.TaskRunMetersCharacterLocation[TaskRunMetersCharacterLocationInfo_Index].Count;
 					_CharacterType = _TaskValues.TaskRunMetersCharacterLocation[TaskRunMetersCharacterLocationInfo_Index].Character;
 					_LevelTypes = _TaskValues.TaskRunMetersCharacterLocation[TaskRunMetersCharacterLocationInfo_Index].Location;
