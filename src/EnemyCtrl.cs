@@ -181,9 +181,8 @@ public class EnemyCtrl : MonoBehaviour
         }
         _EnemyIsMove = false;
 
-        // An enemy that reaches the end counts as avoided. It is tallied by the phase active on
-        // arrival, not the phase it spawned in.
-        if (isDay)
+        // An enemy that reaches the end counts as avoided. It is tallied by its own type.
+        if (isDayEnemy)
         {
             int temp = PlayerPrefs.GetInt(AchiveManager.AvoidDayEnemyCountSaveKey, 0);
             temp++;

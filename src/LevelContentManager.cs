@@ -497,16 +497,16 @@ public class LevelContentManager : MonoBehaviour
             int random = UnityEngine.Random.Range(1, 100);
 
             random %= 2;
-            // The same type can spawn at most three times in a row, because the counter can reach
-            // 3 before the <= 2 check fails. Both branches check whether DayEnemy is moving.
-            if (random == 0 && SuccessivelySpawn_Cloud <= Successively_Max && !DayEnemy._EnemyIsMove)
+            // The same type can spawn at most twice in a row; each branch waits while its own enemy
+            // is still moving.
+            if (random == 0 && SuccessivelySpawn_Cloud < Successively_Max && !DayEnemy._EnemyIsMove)
             {
                 DayEnemy.EnemyMove();
                 SuccessivelySpawn_Cloud++;
                 SuccessivelySpawn_Ghost = 0;
                 spawned = true;
             }
-            else if (random == 1 && SuccessivelySpawn_Ghost <= Successively_Max && !DayEnemy._EnemyIsMove)
+            else if (random == 1 && SuccessivelySpawn_Ghost < Successively_Max && !NightEnemy._EnemyIsMove)
             {
                 NightEnemy.EnemyMove();
                 SuccessivelySpawn_Ghost++;

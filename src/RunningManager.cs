@@ -10,11 +10,7 @@ public class RunningManager : MonoBehaviour
     /// Read by the end-of-round screen and task code as the total run time of the round.
     /// </summary>
     public static readonly string SecondsCountSaveKey = "SecondsCountSaveKey";
-    /// <summary>
-    /// Holds the same key string as SecondsCountSaveKey, so distance and time share one PlayerPrefs
-    /// slot and the last write wins.
-    /// </summary>
-    public static readonly string MetersCountSaveKey = "SecondsCountSaveKey";
+    public static readonly string MetersCountSaveKey = "MetersCountSaveKey";
 
 
 
