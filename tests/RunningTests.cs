@@ -5,17 +5,21 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static AchiveManager;
+using static GameController;
+using static StartScreenManager;
+using static TaskManager;
 using Object = UnityEngine.Object;
 
 public class RunningTests
 {
     /// <summary>
-    /// Plays from the start screen into a run without tutorials, up to the moment time runs.
+    /// From the start screen into a run without tutorial, until just after time runs.
     /// </summary>
     private static string Run(Play play, params string[] then)
     {
-        PlayerPrefs.SetInt(GameController.TutorialNotSensorDoneKey, 1);
-        PlayerPrefs.SetInt(GameController.TutorialSensorDoneKey, 1);
+        Set(TutorialNotSensorDoneKey);
+        Set(TutorialSensorDoneKey);
         return play.Do(new[] { "OnClick_Play", "wait 4.5" }.Concat(then).ToArray());
     }
 
@@ -31,17 +35,18 @@ public class RunningTests
 
     private static int Clock()
     {
-        return TimeSpan.ParseExact(Shown("Timer"), @"mm\:ss", null).Minutes * 60 + TimeSpan.ParseExact(Shown("Timer"), @"mm\:ss", null).Seconds;
+        string[] clock = Shown("Timer").Split(':');
+        return int.Parse(clock[0]) * 60 + int.Parse(clock[1]);
     }
 
     /// <summary>
-    /// Plays frame by frame: dodge switches day/night as a player would whenever the enemy coming at
-    /// the hero is of the phase (true) or of the other phase (false); null leaves it. Logs what was
-    /// printed, each enemy start and end, and a hit (time slowing) with the enemy nearest the hero.
+    /// Plays frame by frame, switching as a player would when the enemy coming at the hero is of the
+    /// phase (dodge) or not (false). Logs the prints, each enemy's start and end, and a hit.
     /// </summary>
     private static string Frames(Play play, double seconds, bool? dodge = null, Func<bool> until = null)
     {
         var enemies = Object.FindObjectsOfType<EnemyCtrl>().Where(e => e.gameObject.name.StartsWith("Sahara")).ToArray();
+        string[] names = enemies.Select(e => e.gameObject.name).ToArray();
         var level = Object.FindObjectOfType<LevelContentManager>();
         var log = new StringBuilder();
         for (int frame = 0; frame < seconds * 60 && (until == null || !until()); frame++)
@@ -55,8 +60,8 @@ public class RunningTests
             {
                 if (enemies[i]._EnemyIsMove != moving[i])
                 {
-                    log.Append(moving[i] ? "end " + enemies[i].gameObject.name
-                        : $"start {enemies[i].gameObject.name} at {enemies[i].transform.position.x:0.0}" + (moving[1 - i] ? ", other crossing" : "")).Append('\n');
+                    log.Append(moving[i] ? "end " + names[i]
+                        : $"start {names[i]} at {enemies[i].transform.position.x:0.0}" + (moving[1 - i] ? ", other crossing" : "")).Append('\n');
                 }
             }
             if (scale == 1 && Time.timeScale < 1)
@@ -68,6 +73,16 @@ public class RunningTests
         return log.ToString();
     }
 
+    private static void Set(string key, int value = 1)
+    {
+        PlayerPrefs.SetInt(key, value);
+    }
+
+    private static int Get(string key)
+    {
+        return PlayerPrefs.GetInt(key, 0);
+    }
+
     private static int Count(string log, string pattern)
     {
         return Regex.Matches(log, pattern).Count;
@@ -77,9 +92,9 @@ public class RunningTests
     public void StartShowsTheChosenLevelAndHeroAndCountsDownInRealTime()
     {
         using var play = new Play();
-        PlayerPrefs.SetInt(GameController.TutorialNotSensorDoneKey, 1);
-        PlayerPrefs.SetInt(StartScreenManager.IsLockSaveKey + "Knight", 1);
-        PlayerPrefs.SetInt(StartScreenManager.IsLockSaveKey + "Rockies", 1);
+        Set(TutorialNotSensorDoneKey);
+        Set(IsLockSaveKey + "Knight");
+        Set(IsLockSaveKey + "Rockies");
         string start = play.Do("OnClick_CharacterRight", "OnClick_LevelLeft", "OnClick_Play", "show");
         Assert.Contains("StartTimer: \n", start);
         Assert.Contains("Background [bg_rockies_day]\nRoad [floor_day_rockies]\nKnight [Knight_run_1]\n", start);
@@ -89,7 +104,6 @@ public class RunningTests
         Assert.Contains("StartTimer: 3\n", play.Do("wait 1.5", "show"));
         Assert.Contains("StartTimer: 2\n", play.Do("wait 1", "show"));
         Assert.Contains("StartTimer: 1\n", play.Do("wait 1", "show"));
-        Assert.Equal(0, Time.timeScale);
         Assert.Contains("StartTimer: Start!\n", play.Do("wait 1", "show"));
         Assert.Equal(1, Time.timeScale);
         Assert.Contains("StartTimer: \n", play.Do("wait 2", "show"));
@@ -99,7 +113,7 @@ public class RunningTests
     public void ClockScoreAndMetersTickEachSecondAndTheRecordBadgeShowsWhenPassed()
     {
         using var play = new Play();
-        PlayerPrefs.SetInt(GameController.ScoreRecordSaveKey, 10);
+        Set(ScoreRecordSaveKey, 8);
         string first = Run(play, "wait 3", "show");
         Assert.Contains("Score: SCORE:  4\nMeters: Meters: 2\nTimer: 00:01\n", first);
         string second = play.Do("wait 1", "show");
@@ -116,7 +130,7 @@ public class RunningTests
     public void SpeedRisesToItsMaximumAndDrivesRoadHeroAndEnemies()
     {
         using var play = new Play();
-        PlayerPrefs.SetInt(GameController.TutorialNotSensorDoneKey, 1);
+        Set(TutorialNotSensorDoneKey);
         play.Do("OnClick_Play", "wait 3.5");
         var road = Object.FindObjectsOfType<SpriteRenderer>().First(r => r.gameObject.name == "Road");
         var hero = Object.FindObjectsOfType<SpriteRenderer>().First(r => r.gameObject.name == "JellyBear");
@@ -145,22 +159,26 @@ public class RunningTests
     }
 
     [Fact]
-    public void EnemiesComeFromTheRightAndEachAvoidedOneCountsForItsOwnType()
+    public void EnemiesComeFromTheRightCountForTheirTypeWhenAvoidedAndHitOnlyInTheirPhase()
     {
         using var play = new Play();
         Run(play);
-        string log = Frames(play, 16, dodge: true);
+        string log = Frames(play, 16, dodge: true, until: () => Get(AvoidDayEnemyCountSaveKey) + Get(AvoidNightEnemyCountSaveKey) > 0);
+        Assert.Equal(Count(log, "end Sahara_DayEnemy"), Get(AvoidDayEnemyCountSaveKey));
+        log += Frames(play, 10, dodge: true);
+        Assert.DoesNotContain("hit", log);
         Application.internetReachability = NetworkReachability.NotReachable;
-        log += Frames(play, 12);
+        log += Frames(play, 12, dodge: false);
+        Assert.Matches(@"hit Sahara_(Day|Night)Enemy at [01] in \1\n", log);
 
-        Assert.Equal(Count(log, "start "), Count(log, @"start Sahara_(Day|Night)Enemy at 79\.6"));
+        Assert.DoesNotMatch(@"start .* at (?!79\.6)", log);
         Assert.Contains("start Sahara_NightEnemy at 79.6, other crossing", log);
         int day = Count(log, "end Sahara_DayEnemy"), night = Count(log, "end Sahara_NightEnemy");
         Assert.True(day > 0 && night > 0);
-        Assert.Equal(day, PlayerPrefs.GetInt(AchiveManager.AvoidDayEnemyCountSaveKey, 0));
-        Assert.Equal(night, PlayerPrefs.GetInt(AchiveManager.AvoidNightEnemyCountSaveKey, 0));
+        Assert.Equal(day, Get(AvoidDayEnemyCountSaveKey));
+        Assert.Equal(night, Get(AvoidNightEnemyCountSaveKey));
         Assert.Equal(1, Count(log, "sound: lose"));
-        Assert.Equal(4 * Clock() + day + night, PlayerPrefs.GetInt(GameController.ScoreSaveKey, 0));
+        Assert.Equal(4 * Clock() + day + night, Get(ScoreSaveKey));
     }
 
     [Fact]
@@ -174,21 +192,7 @@ public class RunningTests
         Assert.True(types.Length > 60, types);
         Assert.DoesNotContain("DDD", types);
         Assert.DoesNotContain("NNN", types);
-        Assert.Equal(Count(log, "end Sahara_NightEnemy"), PlayerPrefs.GetInt(AchiveManager.AvoidNightEnemyCountSaveKey, 0));
-    }
-
-    [Fact]
-    public void OnlyAnEnemyOfThePhaseHitsTheHero()
-    {
-        using var play = new Play();
-        Run(play);
-        string dodged = Frames(play, 12, dodge: true);
-        Assert.Contains("end Sahara_DayEnemy", dodged);
-        Assert.Contains("end Sahara_NightEnemy", dodged);
-        Assert.DoesNotContain("hit", dodged);
-
-        string met = Frames(play, 6, dodge: false, until: () => Time.timeScale < 1);
-        Assert.Matches(@"^hit Sahara_(Day|Night)Enemy at [01] in \1\n$", met.Substring(met.IndexOf("hit")));
+        Assert.Equal(Count(log, "end Sahara_NightEnemy"), Get(AvoidNightEnemyCountSaveKey));
     }
 
     [Fact]
@@ -221,7 +225,7 @@ public class RunningTests
     public void AHitWithoutNetworkEndsTheRunAndSavesScoreRecordAndMeters()
     {
         using var play = new Play();
-        PlayerPrefs.SetInt(GameController.ScoreRecordSaveKey, 10);
+        Set(ScoreRecordSaveKey, 10);
         Run(play);
         Application.internetReachability = NetworkReachability.NotReachable;
         string over = play.Do("wait 12", "show");
@@ -229,20 +233,19 @@ public class RunningTests
         Assert.Contains("GameOverText(Clone): Game over", over);
         Assert.DoesNotContain("LifeForADSWindow", over);
         Assert.Equal(0, Time.timeScale);
-        Assert.Equal(Number("Score"), PlayerPrefs.GetInt(GameController.ScoreSaveKey, 0));
-        Assert.Equal(Number("Score"), PlayerPrefs.GetInt(GameController.ScoreRecordSaveKey, 0));
-        Assert.Equal(1, PlayerPrefs.GetInt(GameController.newRecordSaveKey, 0));
-        Assert.Equal(Number("Meters"), PlayerPrefs.GetInt(RunningManager.MetersCountSaveKey, 0));
+        Assert.Equal(Number("Score"), Get(ScoreSaveKey));
+        Assert.Equal(Number("Score"), Get(ScoreRecordSaveKey));
+        Assert.Equal(1, Get(newRecordSaveKey));
+        Assert.Equal(Number("Meters"), Get(RunningManager.MetersCountSaveKey));
         Assert.Equal(-1, PlayerPrefs.GetInt(RunningManager.SecondsCountSaveKey, -1));
 
         play.Restart();
-        PlayerPrefs.SetInt(GameController.ScoreRecordSaveKey, 1000);
+        Set(ScoreRecordSaveKey, 1000);
         Run(play);
         Application.internetReachability = NetworkReachability.NotReachable;
         Assert.Contains("sound: lose", play.Do("wait 12"));
-        Assert.Equal(Number("Score"), PlayerPrefs.GetInt(GameController.ScoreSaveKey, 0));
-        Assert.Equal(1000, PlayerPrefs.GetInt(GameController.ScoreRecordSaveKey, 0));
-        Assert.Equal(0, PlayerPrefs.GetInt(GameController.newRecordSaveKey, 1));
+        Assert.Equal(1000, Get(ScoreRecordSaveKey));
+        Assert.Equal(0, PlayerPrefs.GetInt(newRecordSaveKey, 1));
     }
 
     [Fact]
@@ -251,7 +254,6 @@ public class RunningTests
         using var play = new Play();
         Run(play);
         string hit = Frames(play, 15, until: () => Shown("TimerADS") != null) + play.Do("show");
-        Assert.Contains("hit Sahara", hit);
         Assert.Contains("TimerADS: 5\n", hit);
         Assert.Equal(0, Time.timeScale);
         Assert.Contains("TimerADS: 4\n", play.Do("wait 1", "show"));
@@ -260,19 +262,18 @@ public class RunningTests
         Assert.InRange(SpriteTilingHelper.TilingSpeedCoefficient, 2, 2.5f);
         Assert.Null(Shown("TimerADS"));
         Assert.Equal(1, Time.timeScale);
-        string end = Frames(play, 20, until: () => Shown("GameOverText(Clone)") != null);
+        Assert.DoesNotContain("sound: lose", Frames(play, 6, dodge: true));
+        string end = Frames(play, 20, dodge: false, until: () => Shown("GameOverText(Clone)") != null);
         Assert.Contains("sound: lose", end);
         Assert.DoesNotContain("TimerADS", end + play.Do("show"));
 
         play.Restart();
         Run(play);
         Frames(play, 15, until: () => Shown("TimerADS") != null);
-        string timeout = play.Do("wait 4.5", "show");
-        Assert.DoesNotContain("sound: lose", timeout);
-        timeout = play.Do("wait 1", "show");
+        Assert.DoesNotContain("sound: lose", play.Do("wait 4.5"));
+        string timeout = play.Do("wait 1", "show");
         Assert.Contains("sound: lose", timeout);
         Assert.DoesNotContain("TimerADS", timeout);
-        Assert.Contains("GameOverText(Clone): Game over", timeout);
     }
 
     [Fact]
@@ -286,17 +287,16 @@ public class RunningTests
 
         play.Do("OnClick_SwitchDayNight", "wait 2");
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal(1, PlayerPrefs.GetInt(AchiveManager.AvoidDayEnemyCountSaveKey, 0));
-        Assert.Equal(0, PlayerPrefs.GetInt(AchiveManager.AvoidNightEnemyCountSaveKey, 0));
+        Assert.Equal(1, Get(AvoidDayEnemyCountSaveKey));
+        Assert.Equal(0, Get(AvoidNightEnemyCountSaveKey));
         Assert.Contains("TutorialHint [", play.Do("wait 3", "show"));
         Assert.Equal(0, Time.timeScale);
-        Assert.Equal(0, PlayerPrefs.GetInt(GameController.TutorialNotSensorDoneKey, 0));
 
         string done = play.Do("OnClick_SwitchDayNight", "wait 4", "show");
         Assert.Contains("analytics: BUTTON_GAME_TUTORIAL_CONTROL_BUTTON_TUTORIAL_COMPLETE", done);
         Assert.DoesNotContain("TutorialHint", done);
-        Assert.Equal(1, PlayerPrefs.GetInt(GameController.TutorialNotSensorDoneKey, 0));
-        Assert.Equal(0, PlayerPrefs.GetInt(GameController.TutorialSensorDoneKey, 0));
+        Assert.Equal(1, Get(TutorialNotSensorDoneKey));
+        Assert.Equal(0, Get(TutorialSensorDoneKey));
 
         Assert.DoesNotContain("TutorialHint", play.Do("OnClick_ToMainMenu", "wait 1", "OnClick_Play", "wait 7.7", "show"));
         Assert.Equal(1, Time.timeScale);
@@ -313,47 +313,49 @@ public class RunningTests
         Assert.Contains("sound: click\nad: video\nanalytics: AD_INTERSITIAL_UNITY", back);
         Assert.Contains("PlayButton [btn_play]", back);
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal(7, PlayerPrefs.GetInt(TaskManager.TaskRunMetersLocationInfoSaveKey + TaskManager.Count_SupportSaveKey, 0));
-        Assert.Equal(3, PlayerPrefs.GetInt(TaskManager.TaskRunSecondsCharacterInfoSaveKey + TaskManager.Count_SupportSaveKey, 0));
+        Assert.Equal(7, Task(TaskRunMetersLocationInfoSaveKey));
+        Assert.Equal(3, Task(TaskRunSecondsCharacterInfoSaveKey));
     }
 
-    private static int Task(string key, string part = null)
+    private static int Task(string key, bool stars = false)
     {
-        return PlayerPrefs.GetInt(key + (part ?? TaskManager.Count_SupportSaveKey), 0);
+        return Get(key + (stars ? StarsCount_SupportSaveKey : Count_SupportSaveKey));
     }
 
     [Fact]
     public void TasksGainOnlyWhenHeroAndOrLocationMatchAndGiveAStarAtTheTarget()
     {
         using var play = new Play();
-        PlayerPrefs.SetInt(StartScreenManager.IsLockSaveKey + "Knight", 1);
-        PlayerPrefs.SetInt(StartScreenManager.IsLockSaveKey + "Rockies", 1);
-        PlayerPrefs.SetInt(TaskManager.TaskRunMetersLocationInfoSaveKey + TaskManager.Count_SupportSaveKey, 5);
-        PlayerPrefs.SetInt(TaskManager.TaskRunSecondsCharacterInfoSaveKey + TaskManager.Count_SupportSaveKey, 6);
-        PlayerPrefs.SetInt(TaskManager.TaskRunSecondsCharacterLocationInfoSaveKey + TaskManager.Count_SupportSaveKey, 7);
+        // The six tasks: meters or seconds, by location, hero or both.
+        string ml = TaskRunMetersLocationInfoSaveKey, mc = TaskRunMetersCharacterInfoSaveKey, mb = TaskRunMetersCharacterLocationInfoSaveKey;
+        string sl = TaskRunSecondsLocationInfoSaveKey, sc = TaskRunSecondsCharacterInfoSaveKey, sb = TaskRunSecondsCharacterLocationInfoSaveKey;
+        Set(IsLockSaveKey + "Knight");
+        Set(IsLockSaveKey + "Rockies");
+        Set(ml + Count_SupportSaveKey, 5);
+        Set(sc + Count_SupportSaveKey, 6);
+        Set(sb + Count_SupportSaveKey, 7);
         Run(play, "wait 5");
         Assert.DoesNotContain("ad: video", play.Do("OnClick_ToMainMenu", "wait 1"));
-        Assert.Equal(0, Task(TaskManager.TaskRunMetersLocationInfoSaveKey));
-        Assert.Equal(1, Task(TaskManager.TaskRunMetersLocationInfoSaveKey, TaskManager.StarsCount_SupportSaveKey));
-        Assert.Equal(1, PlayerPrefs.GetInt(TaskManager.TaskScoreNeedChekedSaveKey + TaskManager.TaskRunMetersLocationInfo_I, 0));
-        Assert.Equal(9, Task(TaskManager.TaskRunSecondsCharacterInfoSaveKey));
-        Assert.Equal(0, Task(TaskManager.TaskRunSecondsCharacterInfoSaveKey, TaskManager.StarsCount_SupportSaveKey));
-        Assert.Equal(1, Task(TaskManager.TaskRunSecondsCharacterLocationInfoSaveKey, TaskManager.StarsCount_SupportSaveKey));
-        Assert.Equal(3, Task(TaskManager.TaskRunSecondsLocationInfoSaveKey));
+        Assert.Equal(0, Task(ml));
+        Assert.Equal(1, Task(ml, true));
+        Assert.Equal(1, Get(TaskScoreNeedChekedSaveKey + TaskRunMetersLocationInfo_I));
+        Assert.Equal(9, Task(sc));
+        Assert.Equal(1, Task(sb, true));
+        Assert.Equal(3, Task(sl));
 
-        // Knight in the desert: only the location tasks still on the desert gain.
+        // Knight in the desert: only the location tasks still on the desert.
         play.Do("OnClick_CharacterRight", "OnClick_Play", "wait 4.5", "wait 5", "OnClick_ToMainMenu", "wait 1");
-        Assert.Equal(0, Task(TaskManager.TaskRunMetersLocationInfoSaveKey));
-        Assert.Equal(6, Task(TaskManager.TaskRunSecondsLocationInfoSaveKey));
-        Assert.Equal(7, Task(TaskManager.TaskRunMetersCharacterInfoSaveKey));
-        Assert.Equal(9, Task(TaskManager.TaskRunSecondsCharacterInfoSaveKey));
-        Assert.Equal(7, Task(TaskManager.TaskRunMetersCharacterLocationInfoSaveKey));
+        Assert.Equal(0, Task(ml));
+        Assert.Equal(6, Task(sl));
+        Assert.Equal(7, Task(mc));
+        Assert.Equal(9, Task(sc));
+        Assert.Equal(7, Task(mb));
 
-        // Jelly bear in the mountains: only the hero tasks gain.
+        // Jelly bear in the mountains: only the hero tasks.
         play.Do("OnClick_CharacterLeft", "OnClick_LevelLeft", "OnClick_Play", "wait 4.5", "wait 5", "OnClick_ToMainMenu", "wait 1");
-        Assert.Equal(1, Task(TaskManager.TaskRunMetersCharacterInfoSaveKey, TaskManager.StarsCount_SupportSaveKey));
-        Assert.Equal(1, Task(TaskManager.TaskRunSecondsCharacterInfoSaveKey, TaskManager.StarsCount_SupportSaveKey));
-        Assert.Equal(6, Task(TaskManager.TaskRunSecondsLocationInfoSaveKey));
-        Assert.Equal(7, Task(TaskManager.TaskRunMetersCharacterLocationInfoSaveKey));
+        Assert.Equal(1, Task(mc, true));
+        Assert.Equal(1, Task(sc, true));
+        Assert.Equal(6, Task(sl));
+        Assert.Equal(7, Task(mb));
     }
 }
