@@ -13,8 +13,7 @@ using Object = UnityEngine.Object;
 public static class Host
 {
     /// <summary>
-    /// A fresh start of the game: both scenes registered, the start screen loaded and its first
-    /// frame run.
+    /// A fresh start of the game: both scenes registered and the start screen loaded.
     /// </summary>
     public static void Start()
     {
@@ -22,8 +21,11 @@ public static class Host
         Scenes.MoreGamesDataURL = MoreGamesServer.Start();
         Engine.Register(nameof(AllScenes.StartScreen), Scenes.StartScreen);
         Engine.Register(nameof(AllScenes.Running), Scenes.Running);
-        SceneManager.LoadSceneAsync(nameof(AllScenes.StartScreen));
-        Engine.Frame();
+        var loading = SceneManager.LoadSceneAsync(nameof(AllScenes.StartScreen));
+        while (!loading.isDone)
+        {
+            Engine.Frame();
+        }
     }
 
     /// <summary>

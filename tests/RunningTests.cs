@@ -95,7 +95,7 @@ public class RunningTests
         Set(TutorialNotSensorDoneKey);
         Set(IsLockSaveKey + "Knight");
         Set(IsLockSaveKey + "Rockies");
-        string start = play.Do("OnClick_CharacterRight", "OnClick_LevelLeft", "OnClick_Play", "show");
+        string start = play.Do("OnClick_CharacterRight", "OnClick_LevelLeft", "OnClick_Play", "wait 0.5", "show");
         Assert.Contains("StartTimer: \n", start);
         Assert.Contains("Background [bg_rockies_day]\nRoad [floor_day_rockies]\nKnight [Knight_run_1]\n", start);
         Assert.Single(Object.FindObjectsOfType<Animation2D_Characters>());

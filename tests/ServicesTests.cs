@@ -54,16 +54,16 @@ public class ServicesTests
     {
         using var play = new Play();
         // Startup counts 3 clicks; Play adds one after its check.
-        string printed = play.Do("OnClick_Play", "show");
+        string printed = play.Do("OnClick_Play", "wait 0.5", "show");
         Assert.DoesNotContain("ad: ", printed);
         Assert.Contains("Timer: 00:00", printed);
 
-        printed = play.Do("OnClick_ToMainMenu", "show");
+        printed = play.Do("OnClick_ToMainMenu", "wait 0.5", "show");
         Assert.DoesNotContain("ad: ", printed);
         Assert.Contains("PlayLabel: Run", printed);
         Assert.Equal(8, ADS.countADS);
 
-        printed = play.Do("OnClick_OpenOptions", "OnClick_CloseOptions", "OnClick_Play", "show");
+        printed = play.Do("OnClick_OpenOptions", "OnClick_CloseOptions", "OnClick_Play", "wait 0.5", "show");
         Assert.Contains("ad: video\nanalytics: AD_INTERSITIAL_UNITY\nanalytics: AD_INTERSITIAL\n", printed);
         Assert.Contains("Timer: 00:00", printed);
         Assert.Equal(1, ADS.countADS);

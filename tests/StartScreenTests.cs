@@ -130,10 +130,11 @@ public class StartScreenTests
     {
         using var play = new Play();
         play.Do();
-        Object.FindObjectOfType<StartScreenManager>().OnClick_Play();
-        Assert.Contains(Object.FindObjectsOfType<Text>(), text => text.gameObject.name == "LoadingText");
-        string printed = play.Do("show");
+        string printed = play.Do("OnClick_Play", "show");
         Assert.Contains("analytics: BUTTON_STARTSCREEN_START", printed);
+        Assert.Contains("LoadingText: Loading...\n", printed);
+        Assert.Contains("LoadingText: Loading....\n", play.Do("wait 0.35", "show"));
+        play.Do("wait 0.2");
         Assert.NotNull(Object.FindObjectOfType<RunningManager>());
         Assert.Null(Object.FindObjectOfType<StartScreenManager>());
     }
@@ -153,7 +154,7 @@ public class StartScreenTests
         Assert.Contains("StopperText: Map ROCKY MOUNTAINS is locked. Watch a short ad to unlock this location?", location);
         Assert.DoesNotContain("START", hero + both + location);
         Assert.DoesNotContain("PlayStopperWindow", play.Do("OnClick_ClosePlayStopperWindow", "OnClick_LevelRight", "show"));
-        Assert.Contains("analytics: BUTTON_STARTSCREEN_START", play.Do("OnClick_Play"));
+        Assert.Contains("analytics: BUTTON_STARTSCREEN_START", play.Do("OnClick_Play", "wait 0.5"));
         Assert.NotNull(Object.FindObjectOfType<RunningManager>());
     }
 

@@ -177,7 +177,7 @@ public class TasksTests
         SaveTask(0, 0, 9, 0);
         play.Restart();
         // Left alone, the hero is hit, the continue offer runs out and the game is over.
-        play.Do("OnClick_Play", "wait 4.5", "wait 30", "OnClick_ToMainMenu", "wait 0.1");
+        play.Do("OnClick_Play", "wait 4.5", "wait 30", "OnClick_ToMainMenu", "wait 0.5");
         string shown = play.Do("OnClick_OpenTasksWindow", "show");
 
         int seconds = PlayerPrefs.GetInt(TaskKeys[3] + TaskManager.Count_SupportSaveKey, 0);
