@@ -11,14 +11,12 @@ namespace UnityEngine
         public string name { get; set; }
 
         /// <summary>
-        /// Copies a prefab (or any object) with its components and children under the parent; the
-        /// copy wakes up at once when it is active.
+        /// Copies a prefab with its components and children under the parent; the copy wakes up at
+        /// once when it is active.
         /// </summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            var source = original as GameObject ?? ((Component)(Object)original).gameObject;
-            var copy = Engine.Clone(source, parent);
-            return original is GameObject ? (T)(Object)copy : (T)(Object)copy.GetComponent(original.GetType());
+            return (T)(Object)Engine.Clone((GameObject)(Object)original, parent);
         }
 
         public static void Destroy(Object obj)
@@ -87,11 +85,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return components.OfType<T>().FirstOrDefault();
-        }
-
-        internal Component GetComponent(System.Type type)
-        {
-            return components.FirstOrDefault(type.IsInstanceOfType);
         }
 
         public void SetActive(bool value)
