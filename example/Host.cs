@@ -54,7 +54,13 @@ public static class Host
             case "":
                 break;
             case "type":
-                Object.FindObjectOfType<InputField>().text = argument ?? string.Empty;
+                var field = Object.FindObjectOfType<InputField>();
+                if (field == null)
+                {
+                    Console.WriteLine("no input field");
+                    break;
+                }
+                field.text = argument ?? string.Empty;
                 break;
             case "key":
                 Engine.Press(Enum.Parse<KeyCode>(argument));
