@@ -107,8 +107,8 @@ public class EnemyCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// A day enemy shows its own sprite by day. By night it hides the sprite and shows the support
-    /// object instead, and its collider is off.
+    /// A day enemy shows its own sprite by day, and its collider is on while it moves. By night it
+    /// hides the sprite and shows the support object instead, and its collider is off.
     /// </summary>
     private void DayNightSwitcher_DayEnemy(bool IsDay)
     {
@@ -117,7 +117,7 @@ public class EnemyCtrl : MonoBehaviour
             GetComponent<SpriteRenderer>().enabled = true;
             EnemySupportObj.SetActive(false);
             isDay = true;
-            _ColliderSwitcher = true;
+            _ColliderSwitcher = EnemyIsMove;
         }
         else
         {
@@ -138,7 +138,7 @@ public class EnemyCtrl : MonoBehaviour
             GetComponent<SpriteRenderer>().enabled = true;
             EnemySupportObj.SetActive(false);
             isDay = false;
-            _Collider.enabled = true;
+            _Collider.enabled = EnemyIsMove;
         }
         else
         {

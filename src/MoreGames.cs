@@ -103,9 +103,11 @@ public class MoreGames : MonoBehaviour {
         if (www.error == null)
         {
 
+            // Each read of www.texture makes a new texture, so it is read once.
+            Texture2D texture = www.texture;
             // The pivot (0, 0) anchors the sprite at its bottom-left corner, and the rect spans
             // the whole downloaded texture.
-            MoreGamesImages[i].sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+            MoreGamesImages[i].sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
 
         }
         else

@@ -76,11 +76,12 @@ public class RunningManager : MonoBehaviour
     /// </summary>
     private float MetersScoreCoefficient = 0.3f;
     /// <summary>
-    /// Score gained per tick is TilingSpeedCoefficient * 0.5 before the int cast. At coefficient 1
-    /// the half point is dropped every tick, so only AddScore raises the score; at coefficient 2
-    /// each tick adds 1.
+    /// Score gained per tick is TilingSpeedCoefficient * 0.5. The fraction that the int cast
+    /// leaves is carried to the next tick, so at coefficient 1 every second tick adds 1; at
+    /// coefficient 2 each tick adds 1.
     /// </summary>
     private float ScoreCoefficient = 0.5f;
+    private float scoreFraction;
 
 
     [Space(3f)]
@@ -133,11 +134,11 @@ public class RunningManager : MonoBehaviour
     /// </summary>
     public void CalculateScore()
     {
-        float calculatedScore = Score;
+        float calculatedScore = Score + scoreFraction;
         calculatedScore += SpriteTilingHelper.TilingSpeedCoefficient * ScoreCoefficient;
-        // The cast truncates, so any fraction of score is lost each call instead of carried over,
-        // unlike meters.
+        // The cast truncates; the fraction is kept for the next call, as with meters.
         Score = (int)calculatedScore;
+        scoreFraction = calculatedScore - Score;
         ScoreCount.text = Localizator.GetTextValue("score") + " " + Score.ToString();
 
         meters += SpriteTilingHelper.TilingSpeedCoefficient * MetersScoreCoefficient;

@@ -47,9 +47,8 @@ public class SpriteTiling : MonoBehaviour
             }
             else
             {
-                // The speed is multiplied by deltaTime each frame, so it changes with the frame
-                // rate and is 0 while timeScale is 0.
-                _Animator.speed = animationTilingSpeed * SpriteTilingHelper.TilingSpeedCoefficient * Time.deltaTime;
+                // The Animator's speed is a rate multiplier; it already plays in frame time.
+                _Animator.speed = animationTilingSpeed * SpriteTilingHelper.TilingSpeedCoefficient;
             }
             yield return null;
         }

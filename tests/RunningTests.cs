@@ -201,10 +201,12 @@ public class RunningTests
         using var play = new Play();
         Run(play);
         string night = play.Do("OnClick_SwitchDayNight", "show");
+        Assert.DoesNotContain(Object.FindObjectsOfType<EnemyCtrl>(), e => !e._EnemyIsMove && e.GetComponent<Collider2D>().enabled);
         Assert.Contains("DayNightSwitcher [btn_switch_night]\nToMainMenu [ToMenu_Night]\n", night);
         Assert.Contains("Background [bg_sahara_night_]\nRoad [floor_sahara_night]\n", night);
         Assert.Contains("Sahara_DayEnemyShadow [Sahara_DayEnemy_shadow]\nSahara_NightEnemy [Sahara_NightEnemy]\n", night);
         string day = play.Do("OnClick_SwitchDayNight", "SetIsDay_OnlyForSensor false", "show");
+        Assert.DoesNotContain(Object.FindObjectsOfType<EnemyCtrl>(), e => !e._EnemyIsMove && e.GetComponent<Collider2D>().enabled);
         Assert.Contains("DayNightSwitcher [btn_switch_day]\nToMainMenu [ToMenu_Day]\n", day);
         Assert.Contains("Background [bg_sahara_day_]\nRoad [floor_sahara_day]\n", day);
         Assert.Contains("Sahara_DayEnemy [Sahara_DayEnemy]\nSahara_NightEnemyShadow [Sahara_NightEnemy_shadow]\n", day);
