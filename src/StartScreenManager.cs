@@ -314,8 +314,8 @@ public class StartScreenManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Turning music back on also sets the global listener volume to 1, without touching the saved
-    /// sound flag.
+    /// Turning music back on sets the global listener volume from the saved sound flag, so switched
+    /// off sounds stay off.
     /// </summary>
     public void OnClick_MusicSwitcher()
     {
@@ -332,7 +332,7 @@ public class StartScreenManager : MonoBehaviour
 
             PlayerPrefs.SetInt(GameController.MusicSwitcherSaveKey, 1);
             FindObjectOfType<ADS>().gameObject.GetComponent<AudioSource>().volume = 1;
-            AudioListener.volume = 1;
+            AudioListener.volume = PlayerPrefs.GetInt(GameController.SoundSwitcherSaveKey, 1);
         }
         ADS.countADS += 1;
 

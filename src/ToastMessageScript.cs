@@ -3,7 +3,6 @@ using System;
 
 public class ToastMessageScript : MonoBehaviour
 {
-	private string toastString;
 	AndroidJavaObject currentActivity;
 	AndroidJavaClass UnityPlayer;
 	AndroidJavaObject context;
@@ -23,17 +22,17 @@ public class ToastMessageScript : MonoBehaviour
 	/// </summary>
 	public void showToastOnUiThread(string toastString)
 	{
-		this.toastString = toastString;
-		// Toasts must be shown on the Android UI thread, so the text is stored in a field and read
-		// back when the runnable runs.
-		currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(showToast));
+		// Toasts must be shown on the Android UI thread, so each runnable carries its own text.
+		currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(() => showToast(toastString)));
 	}
 
-	private void showToast()
+	private void showToast(string toastString)
 	{
-		AndroidJavaClass Toast = new AndroidJavaClass("android.widget.Toast");
-		AndroidJavaObject javaString = new AndroidJavaObject("java.lang.String", toastString);
-		AndroidJavaObject toast = Toast.CallStatic<AndroidJavaObject>("makeText", context, javaString, Toast.GetStatic<int>("LENGTH_SHORT"));
-		toast.Call("show");
+		using (AndroidJavaClass Toast = new AndroidJavaClass("android.widget.Toast"))
+		using (AndroidJavaObject javaString = new AndroidJavaObject("java.lang.String", toastString))
+		using (AndroidJavaObject toast = Toast.CallStatic<AndroidJavaObject>("makeText", context, javaString, Toast.GetStatic<int>("LENGTH_SHORT")))
+		{
+			toast.Call("show");
+		}
 	}
 }

@@ -4,7 +4,7 @@ namespace UnityEngine
 {
     public delegate void AndroidJavaRunnable();
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : System.IDisposable
     {
         protected readonly string className;
         private readonly object[] args;
@@ -31,6 +31,13 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args)
         {
             return (T)(object)new AndroidJavaObject(methodName == "getApplicationContext" ? "android.content.Context" : className);
+        }
+
+        /// <summary>
+        /// No Java reference is held here, so there is nothing to release.
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 
