@@ -480,7 +480,7 @@ public class TaskManager : MonoBehaviour
 	/// Adds one earned star to the saved star count of challenge i (0 to 5) and redraws the screen.
 	/// Any other i only redraws.
 	/// </summary>
-	void Shit(int i)
+	void AddStar(int i)
 	{
 		switch (i)
 		{
