@@ -194,16 +194,16 @@ public class StartScreenManager : MonoBehaviour
     {
         // An unsaved selection defaults to JellyBear, which IsFirstSessionSettings has already
         // unlocked. ChooseCharacter re-saves it and sets the lock overlay.
-        var character = (GameController.CharacterTypes)PlayerPrefs.GetInt(GameController.CharacterSaveKey, (int)GameController.CharacterTypes.JellyBear);
-        ChooseCharacter((int)character);
-        characterSwitcher_I = (int)character;
+        int character = PlayerPrefs.GetInt(GameController.CharacterSaveKey, (int)GameController.CharacterTypes.JellyBear);
+        ChooseCharacter(character);
+        characterSwitcher_I = character;
     }
     void LoadLevelCurrent()
     {
         // An unsaved selection defaults to Sahara, which is unlocked at start.
-        var level = (GameController.LevelTypes)PlayerPrefs.GetInt(GameController.LevelSaveKey, (int)GameController.LevelTypes.Sahara);
-        ChooseLevel((int)level);
-        levelSwitcher_I = (int)level;
+        int level = PlayerPrefs.GetInt(GameController.LevelSaveKey, (int)GameController.LevelTypes.Sahara);
+        ChooseLevel(level);
+        levelSwitcher_I = level;
     }
     public void OnClick_OpenOptions()
     {
