@@ -475,9 +475,6 @@ public class RunningManager : MonoBehaviour
 
     void CheckTasks()
     {
-        int sec = _Sec;
-        int meters = Meters;
-
         int taskCountInc = 0;
         int currentLvl = 0;
 
@@ -496,7 +493,7 @@ public class RunningManager : MonoBehaviour
             taskCountInc = PlayerPrefs.GetInt(TaskManager.TaskRunMetersLocationInfoSaveKey + TaskManager.Count_SupportSaveKey, 0);
             // The whole run's meters are added even when they pass the goal; the reset below drops
             // the overflow and does not carry it to the next star.
-            taskCountInc += meters;
+            taskCountInc += Meters;
             PlayerPrefs.SetInt(TaskManager.TaskRunMetersLocationInfoSaveKey + TaskManager.Count_SupportSaveKey, taskCountInc);
 
 
@@ -526,7 +523,7 @@ public class RunningManager : MonoBehaviour
 
             //берем количество метров
             taskCountInc = PlayerPrefs.GetInt(TaskManager.TaskRunMetersCharacterInfoSaveKey + TaskManager.Count_SupportSaveKey, 0);
-            taskCountInc += meters;
+            taskCountInc += Meters;
             PlayerPrefs.SetInt(TaskManager.TaskRunMetersCharacterInfoSaveKey + TaskManager.Count_SupportSaveKey, taskCountInc);
 
 
@@ -640,7 +637,7 @@ public class RunningManager : MonoBehaviour
 
             //берем количество метров
             taskCountInc = PlayerPrefs.GetInt(TaskManager.TaskRunMetersCharacterLocationInfoSaveKey + TaskManager.Count_SupportSaveKey, 0);
-            taskCountInc += meters;
+            taskCountInc += Meters;
             PlayerPrefs.SetInt(TaskManager.TaskRunMetersCharacterLocationInfoSaveKey + TaskManager.Count_SupportSaveKey, taskCountInc);
 
 
